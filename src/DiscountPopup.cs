@@ -1,0 +1,9 @@
+public class DiscountPopup : Popup
+{
+    public static DiscountPopup Instance;
+
+    private void Awake()
+    {
+        DiscountPopup.Instance = this;
+    }
+}

@@ -1,0 +1,9 @@
+public class upgradePage : Popup
+{
+    public static upgradePage Instance;
+
+    private void Awake()
+    {
+        upgradePage.Instance = this;
+    }
+}
