@@ -25,10 +25,7 @@ namespace UnityEngine
             public double due;
         }
 
-        public static IEnumerable<GameObject> Objects
-        {
-            get { return objects.ToArray(); }
-        }
+        public static IEnumerable<GameObject> Objects => objects.ToArray();
 
         public static void Register(string sceneName, Action build) => scenes[sceneName] = build;
 

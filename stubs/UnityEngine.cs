@@ -18,15 +18,9 @@ namespace UnityEngine
         // A destroyed object compares equal to null and reads as false, as in Unity.
         public static implicit operator bool(Object obj) => !(obj is null) && obj.Alive();
 
-        public static bool operator ==(Object a, Object b)
-        {
-            return (a && b) ? ReferenceEquals(a, b) : (!a && !b);
-        }
+        public static bool operator ==(Object a, Object b) => (a && b) ? ReferenceEquals(a, b) : (!a && !b);
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
         public override bool Equals(object other) => ReferenceEquals(this, other);
 
@@ -53,8 +47,7 @@ namespace UnityEngine
             copy.components.Clear();
             foreach (Component component in original.components)
             {
-                Component clone = component.CloneFor(copy);
-                copy.components.Add(clone);
+                copy.components.Add(component.CloneFor(copy));
             }
             copy.transform = copy.GetComponent<Transform>();
             copy.transform.parent = parent;
@@ -76,10 +69,7 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        public bool activeInHierarchy
-        {
-            get { return this.activeSelf && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy); }
-        }
+        public bool activeInHierarchy => this.activeSelf && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
 
         public GameObject(string name)
         {
@@ -119,10 +109,7 @@ namespace UnityEngine
         internal bool removed;
         internal int stage;
 
-        public Transform transform
-        {
-            get { return this.gameObject.transform; }
-        }
+        public Transform transform => this.gameObject.transform;
 
         internal override bool Alive() => !this.removed && this.gameObject.Alive();
 
@@ -161,16 +148,9 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Transform parent;
 
-        public Quaternion rotation
-        {
-            get { return this.localRotation; }
-            set { this.localRotation = value; }
-        }
+        public Quaternion rotation { get => this.localRotation; set => this.localRotation = value; }
 
-        public Vector3 eulerAngles
-        {
-            get { return this.localRotation.eulerAngles; }
-        }
+        public Vector3 eulerAngles => this.localRotation.eulerAngles;
 
         public void Rotate(Vector3 eulers) => this.Rotate(eulers.x, eulers.y, eulers.z, Space.Self);
 
