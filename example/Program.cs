@@ -84,9 +84,8 @@ public static class Program
         BuildShared(Clips("menuMusic", "button", "restBtn"), null);
         BGSoundManager music = Add<BGSoundManager>("BGSoundManager", null);
         music.source = music.gameObject.AddComponent<AudioSource>();
-        // FadeTo's OnComplete reaches the faded object, so the handler sits on the black overlay.
-        menuPageHandler menu = Add<menuPageHandler>("topBlackImg", null);
-        menu.topBlackImg = menu.gameObject;
+        menuPageHandler menu = Add<menuPageHandler>("menuPage", null);
+        menu.topBlackImg = Make("topBlackImg", null, 0f, 0f);
         menu.guest = Make("guest", null, 0f, 0f);
         menu.guest.AddComponent<Button>();
         menu.fb = Make("fb", null, -200f, -300f);

@@ -14,12 +14,12 @@ public class gamePlayHandler : MonoBehaviour
         // Set the static instance before anything else can reach it during its own Start.
         gamePlayHandler.Instance = this;
         this.playAreaObj.SetActive(true);
-        // Cache the background buttons' transforms so buttonBGBtnUp can restore their positions
-        // after tweens move them.
-        this.bgTrans = new Transform[this.bgs.Length];
+        // Cache the background buttons' positions so buttonBGBtnUp can restore them after tweens
+        // move them.
+        this.bgTrans = new Vector3[this.bgs.Length];
         for (int i = 0; i < this.bgs.Length; i++)
         {
-            this.bgTrans[i] = this.bgs[i].transform;
+            this.bgTrans[i] = this.bgs[i].transform.localPosition;
         }
 
         gamePlayHandler.resultPageDisplayCount = PlayerPrefs.GetInt("resultDisplayCount", 0);
@@ -360,7 +360,7 @@ public class gamePlayHandler : MonoBehaviour
                 // Stop any running tween and snap each button back to its cached position before
                 // showing it.
                 iTween.Stop(this.bgs[i]);
-                this.bgs[i].transform.localPosition = this.bgTrans[i].localPosition;
+                this.bgs[i].transform.localPosition = this.bgTrans[i];
             }
         }
         else
@@ -541,7 +541,7 @@ public class gamePlayHandler : MonoBehaviour
 
     public GameObject[] bgs;
 
-    private Transform[] bgTrans;
+    private Vector3[] bgTrans;
 
     public GameObject[] backGroundImgs;
 

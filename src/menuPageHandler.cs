@@ -19,7 +19,9 @@ public class menuPageHandler : MonoBehaviour
             "time",
             0.3f,
             "OnComplete",
-            "disableTopBlackImg"
+            "disableTopBlackImg",
+            "oncompletetarget",
+            base.gameObject
         }));
         AudioClipManager.Instance.Play(MenuSounds.BG);
     }

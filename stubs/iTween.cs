@@ -20,6 +20,7 @@ public class iTween : MonoBehaviour
     private EaseType ease;
     private bool loop;
     private string onComplete;
+    private GameObject onCompleteTarget;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -72,6 +73,7 @@ public class iTween : MonoBehaviour
         tween.ease = args["easetype"] is EaseType ease ? ease : EaseType.linear;
         tween.loop = args["looptype"] is LoopType loop && loop == LoopType.loop;
         tween.onComplete = args["oncomplete"] as string;
+        tween.onCompleteTarget = args["oncompletetarget"] as GameObject ?? target;
         tween.Apply(0f);
     }
 
@@ -98,7 +100,7 @@ public class iTween : MonoBehaviour
         Destroy(this);
         if (this.onComplete != null)
         {
-            base.gameObject.SendMessage(this.onComplete);
+            this.onCompleteTarget.SendMessage(this.onComplete);
         }
     }
 
