@@ -19,6 +19,6 @@ public class camera3DMovement : MonoBehaviour
         Debug.Log("onmouseDrag");
         // Mouse Y turns it about the local X axis and Mouse X about local Y, so only the currently
         // selected spinner is turned.
-        spinCheck.Instance.fidgets[spinCheck.Instance.selectedSpinner].transform.Rotate(Input.GetAxis("Mouse Y") * multiplier, -Input.GetAxis(("Mouse X")) * multiplier, 0, Space.Self);
+        spinCheck.Instance.fidgets[spinCheck.Instance.selectedSpinner].transform.Rotate(Input.GetAxis("Mouse Y") * multiplier, -Input.GetAxis("Mouse X") * multiplier, 0, Space.Self);
     }
 }

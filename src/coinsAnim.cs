@@ -11,15 +11,15 @@ public class coinsAnim : MonoBehaviour
         // Reset scale and scatter the coin within 80 units of its spawn point so a burst does not
         // stack in one place.
         base.transform.localScale = Vector3.one;
-        float x = (float)UnityEngine.Random.Range(-80, 80);
-        float y = (float)UnityEngine.Random.Range(-80, 80);
+        float x = UnityEngine.Random.Range(-80, 80);
+        float y = UnityEngine.Random.Range(-80, 80);
         base.transform.localPosition = new Vector3(x, y, 0f);
     }
 
     private void Start()
     {
         // Each coin gets its own 0.5 to 1 second flight, so a burst arrives staggered.
-        this.timeValue = (float)UnityEngine.Random.Range(0.5f, 1f);
+        this.timeValue = UnityEngine.Random.Range(0.5f, 1f);
         // The target is the coin icon offset by (25, -20) in local space, which assumes this coin
         // shares the icon's parent space.
         iTween.MoveTo(base.gameObject, iTween.Hash(new object[]

@@ -140,16 +140,15 @@ public class gamePlayHandler : MonoBehaviour
             totalCoinsToCreate = Mathf.Clamp(totalCoinsToCreate, 2, 20);
         }
 
-        // The full spin count is credited whatever number of coins is drawn.
-        int coinsToAdd = spinsCount;
         for (int i = 0; i < totalCoinsToCreate; i++)
         {
-            GameObject obj = (GameObject)Instantiate(this.coinEffectObj, this.canvasObj.transform);
+            Instantiate(this.coinEffectObj, this.canvasObj.transform);
         }
         // Wait about as long as the longest coin flight before crediting, so the total updates as
         // coins land.
         yield return new WaitForSeconds(1f);
-        StoreManager.AddCoins(coinsToAdd);
+        // The full spin count is credited whatever number of coins is drawn.
+        StoreManager.AddCoins(spinsCount);
         this.displayCoins();
     }
 
