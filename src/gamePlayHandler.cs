@@ -393,7 +393,7 @@ public class gamePlayHandler : MonoBehaviour
     {
         this.HandImg.SetActive(true);
         this.HandImg.transform.localPosition = new Vector3(-150f, -400f, 0f);
-        this.HandImg.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+        this.HandImg.transform.localRotation = Quaternion.Euler(Vector3.zero);
         // MoveFrom starts the hand at x = 150 and slides it to the set position, looping as a
         // swipe gesture.
         iTween.MoveFrom(this.HandImg, iTween.Hash(new object[]
@@ -417,7 +417,7 @@ public class gamePlayHandler : MonoBehaviour
         string showHelp3 = PlayerPrefs.GetString(StoreManager.ShowHelp2, "false");
         this.HandImg.SetActive(true);
         this.HandImg.transform.localPosition = new Vector3(150f, -400f, 0f);
-        this.HandImg.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+        this.HandImg.transform.localRotation = Quaternion.Euler(Vector3.zero);
         iTween.MoveFrom(this.HandImg, iTween.Hash(new object[]
         {
             "x",
